@@ -1,0 +1,29 @@
+using Velvario.MPPPCL;
+using Velvario.MPPPCL.Mpp;
+
+
+namespace GarnoRen.src.Messages.GetAnswer.Placeholders.Project
+{
+    /// <summary>
+    /// Placeholder for the project's actual cost.
+    /// </summary>
+    public class ProjectActualCost : AbstractCostPlaceholder
+    {
+        public override string PlaceholderName
+        {
+            get
+            {
+                return "###PROJECT_ACTUAL_COST###";
+            }
+        }
+
+        /// <summary>
+        /// Read from the project summary task, so the cost covers the whole schedule.
+        /// </summary>
+        protected override MPPCost GetMppCost()
+        {
+            MPPFile mppFile = ErixLocalBridge.LocalApp.CurrentMppFile;
+            return mppFile.ProjectTask.ActualCost;
+        }
+    }
+}

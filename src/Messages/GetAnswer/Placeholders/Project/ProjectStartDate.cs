@@ -1,0 +1,28 @@
+using Velvario.MPPPCL;
+using Velvario.MPPPCL.Mpp;
+
+namespace GarnoRen.src.Messages.GetAnswer.Placeholders.Project
+{
+    /// <summary>
+    /// Placeholder for the start date in the project header.
+    /// </summary>
+    public class ProjectStartDate : AbstractDatePlaceholder
+    {
+        public override string PlaceholderName
+        {
+            get
+            {
+                return "###PROJECT_START_DATE###";
+            }
+        }
+
+        /// <summary>
+        /// The header date is wrapped with its file so the base class can format it.
+        /// </summary>
+        protected override MPPDate GetMppDate()
+        {
+            MPPFile mppFile = ErixLocalBridge.LocalApp.CurrentMppFile;
+            return new MPPDate(mppFile, mppFile.ProjectHeader.StartDate);
+        }
+    }
+}

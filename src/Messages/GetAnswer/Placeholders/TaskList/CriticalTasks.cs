@@ -1,0 +1,38 @@
+using System.Linq;
+using Velvario.MPPPCL.Mpp;
+using Velvario.MPPPCL;
+
+namespace GarnoRen.src.Messages.GetAnswer.Placeholders.TaskList
+{
+    /// <summary>
+    /// Placeholder that lists the critical tasks.
+    /// </summary>
+    public class CriticalTasks : AbstractTaskList
+    {
+        public override string PlaceholderName
+        {
+            get
+            {
+                return "###CRITICAL_TASKS_LIST###";
+            }
+        }
+
+        // Get the list of tasks
+        protected override Velvario.MPPPCL.Mpp.Task[] GetTasks()
+        {
+            // get a reference to the MPPFile
+            MPPFile MppFile = ErixLocalBridge.LocalApp.CurrentMppFile;
+
+            // UniqueID 0 and summary tasks are left out, so only leaf tasks marked critical are
+            // listed.
+            return MppFile
+                        .GetAllTasks() // get all tasks
+                        .Cast<Task>() // cast to the Project library's Task class
+                        .Where(task => task.UniqueID != 0 // lastly select only the critiacl tasks
+                                    && !task.IsNull
+                                    && !task.Summary.Bool
+                                    && task.Critical.Bool)
+            .ToArray();
+        }
+    }
+}
