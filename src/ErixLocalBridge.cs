@@ -58,9 +58,10 @@ namespace GarnoRen.src {
             startIndex += LocalBridgeUrlPrefix.Length;
             var rawJson = url.Substring(startIndex);
 
-            // .Net does not convert '+' to whitespace so we need to do it
+            // .Net does not convert '+' to whitespace so we need to do it, before unescaping so
+            // that an encoded plus (%2B) stays a plus
             // https://stackoverflow.com/a/2678602
-            var unescapedJson = Uri.UnescapeDataString(rawJson).Replace('+', ' ');
+            var unescapedJson = Uri.UnescapeDataString(rawJson.Replace('+', ' '));
             // The JSON is everything after the prefix; an unparsable payload throws here and
             // HandleMessageFromErix turns that into null.
             var json = JObject.Parse(unescapedJson);
@@ -84,7 +85,7 @@ namespace GarnoRen.src {
                 ErixMessageHandler messageHandler = null;
 
                 if (!m_MessageHandlers.TryGetValue(messageType, out messageHandler)) {
-                    Debug.WriteLine("[ErixLocalBridge] No handler for message: '{0}'", messageType);
+                    Debug.WriteLine(string.Format("[ErixLocalBridge] No handler for message: '{0}'", messageType));
                     return null;
                 }
 
@@ -100,7 +101,7 @@ namespace GarnoRen.src {
         /// </summary>
         private static void RegisterMessageHandler(ErixMessageHandler messageHandler) {
             if (m_MessageHandlers.ContainsKey(messageHandler.Name)) {
-                Debug.WriteLine("[ErixLocalBridge] A message handler with the same name is already registered: '{0}'", messageHandler.Name);
+                Debug.WriteLine(string.Format("[ErixLocalBridge] A message handler with the same name is already registered: '{0}'", messageHandler.Name));
                 return;
             }
 

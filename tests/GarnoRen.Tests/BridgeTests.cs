@@ -25,14 +25,15 @@ namespace GarnoRen.Tests {
 
         private const string Url = "http://localhost/Erix/Local/";
 
-        private static MPPFile LoadPlan(string riskAlias = "Risk") {
+        private static MPPFile LoadPlan(string riskAlias = "Risk", string currencySymbol = "€") {
             var today = DateTime.Today;
             // A Wednesday inside the window that ###NEXTWEEK_TASKS_LIST### looks at.
             var nextWeek = today.AddDays((7 - (int)today.DayOfWeek) % 7 + 3).AddHours(12);
             var xml = File.ReadAllText("Plan.xml")
                 .Replace("@LASTWEEK@", today.AddDays(-7).ToString("s"))
                 .Replace("@NEXTWEEK@", nextWeek.ToString("s"))
-                .Replace("<Alias>Risk</Alias>", "<Alias>" + riskAlias + "</Alias>");
+                .Replace("<Alias>Risk</Alias>", "<Alias>" + riskAlias + "</Alias>")
+                .Replace("<CurrencySymbol>€", "<CurrencySymbol>" + currencySymbol);
             var path = Path.GetTempFileName();
             File.WriteAllText(path, xml);
             var plan = new MPPFile(path);
@@ -46,9 +47,9 @@ namespace GarnoRen.Tests {
             return result?.ToJson();
         }
 
-        private static string Answer(string template, string riskAlias = "Risk", string email = "Ann@Example.com") {
+        private static string Answer(string template, string riskAlias = "Risk", string email = "Ann@Example.com", string currencySymbol = "€") {
             var message = new JObject { ["Name"] = "GetAnswer", ["Id"] = "7", ["Answer"] = template };
-            var reply = JObject.Parse(Send(message.ToString(), LoadPlan(riskAlias), email));
+            var reply = JObject.Parse(Send(message.ToString(), LoadPlan(riskAlias, currencySymbol), email));
             Assert.Equal("7", (string)reply["Id"]);
             return Uri.UnescapeDataString((string)reply["HTML"]);
         }
@@ -120,6 +121,19 @@ namespace GarnoRen.Tests {
             Assert.Equal("<p>" + expected + "</p>", Answer("<p>" + placeholder + "</p>"));
         }
 
+        // The symbol is written into the plan's XML, so "&lt;b&gt;€" is read as "<b>€".
+        [Theory]
+        [InlineData("###PROJECT_CURRENCY###", "Euro (&lt;b&gt;€)")]
+        [InlineData("###PROJECT_ACTUAL_COST###", "&lt;b&gt;€1,500.00")]
+        public void GetAnswer_EncodesTheCurrencySymbol(string placeholder, string expected) {
+            Assert.Equal(expected, Answer(placeholder, currencySymbol: "&lt;b&gt;€"));
+        }
+
+        [Fact]
+        public void GetAnswer_KeepsPlusSignsInTheAnswer() {
+            Assert.Equal("16 hrs + 24 hrs", Answer("###PROJECT_ACTUAL_WORK### + ###PROJECT_REMAINING_WORK###"));
+        }
+
         // Names are HTML-encoded: "Design <b>" comes back as "Design &lt;b&gt;".
         [Theory]
         [InlineData("###LATE_TASKS_LIST###", "Review|Book room")]
@@ -142,7 +156,7 @@ namespace GarnoRen.Tests {
 
         [Theory]
         [InlineData("###ALL_RESOURCES_LIST###", "Ann|Ben|Cal|Dan|Steel")]
-        [InlineData("###COST_RESOURCES_LIST###", "Crane")]
+        [InlineData("###COST_RESOURCES_LIST###", "Crane\\Hoist")]
         [InlineData("###MATERIAL_RESOURCES_LIST###", "Steel")]
         [InlineData("###WORK_RESOURCES_LIST###", "Ann|Ben|Cal|Dan")]
         [InlineData("###MOSTASSIGNED_RESOURCES_LIST###", "48 hrs - Dan|40 hrs - Ann|32 hrs - Ben")]
@@ -171,11 +185,13 @@ namespace GarnoRen.Tests {
         }
 
         [Theory]
-        [InlineData("###ALL_RESOURCES_LIST###", "Crane", "following resources")]
+        [InlineData("###ALL_RESOURCES_LIST###", "Crane\\Hoist", "following resources")]
         [InlineData("###HIGHESTCOST_TASKS_LIST###", "€0.00 - Kickoff", "following tasks")]
         public void GetAnswer_ShowsFiveItemsAndPagesTheRest(string placeholder, string lastItem, string prompt) {
             var html = Answer(placeholder);
-            var script = Regex.Match(html, "JSON.parse\\('(.*?)'\\)").Groups[1].Value;
+            // The page reads the JSON from a single-quoted string literal, which takes one level of
+            // backslashes off first.
+            var script = Regex.Unescape(Regex.Match(html, "JSON.parse\\('(.*?)'\\)").Groups[1].Value);
 
             Assert.Equal(5, Items(html).Split('|').Length);
             Assert.Contains("next</span> to receive the " + prompt, html);

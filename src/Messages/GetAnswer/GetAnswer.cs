@@ -77,7 +77,7 @@ namespace GarnoRen.src.Messages.GetAnswer {
 
         private void RegisterPlaceholderHandler(AbstractPlaceholder placeholderHandler) {
             if (m_PlaceholderHandlers.ContainsKey(placeholderHandler.PlaceholderName)) {
-                Debug.WriteLine("[ErixLocalEngine] A placeholder handler with the same name is already registered: '{0}'", placeholderHandler.PlaceholderName);
+                Debug.WriteLine(string.Format("[ErixLocalEngine] A placeholder handler with the same name is already registered: '{0}'", placeholderHandler.PlaceholderName));
                 return;
             }
 

@@ -58,9 +58,11 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
                     CurrentIndex = 0
                 };
 
+                // Backslashes are doubled so the JSON comes through the single-quoted JSON.parse
+                // literal unchanged.
                 var jsonString = JsonConvert.SerializeObject(listResources, Formatting.None, new JsonSerializerSettings {
                     StringEscapeHandling = StringEscapeHandling.EscapeHtml
-                });
+                }).Replace("\\", "\\\\");
 
                 htmlBuilder.Append("<script>" + "var " + jsonVariableName + " = JSON.parse('" + jsonString + "'); " + "</script>");
 

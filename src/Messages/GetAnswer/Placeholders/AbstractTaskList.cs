@@ -61,11 +61,11 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
                     CurrentIndex = 0
                 };
 
-                // EscapeHtml escapes quotes and apostrophes, so the JSON is safe inside the
-                // single-quoted JSON.parse literal.
+                // EscapeHtml escapes quotes and apostrophes and the backslashes are doubled, so the
+                // JSON comes through the single-quoted JSON.parse literal unchanged.
                 var jsonString = JsonConvert.SerializeObject(listTasksJson, Formatting.None, new JsonSerializerSettings {
                     StringEscapeHandling = StringEscapeHandling.EscapeHtml
-                });
+                }).Replace("\\", "\\\\");
 
                 htmlBuilder.Append("<script>" + "var " + jsonVariableName + " = JSON.parse('" + jsonString + "'); " +"</script>");
 

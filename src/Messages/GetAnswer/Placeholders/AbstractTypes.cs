@@ -1,3 +1,5 @@
+using System.Net;
+
 using Velvario.MPPPCL.Mpp;
 
 namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
@@ -20,14 +22,15 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
     }
 
     /// <summary>
-    /// Cost text comes from the cost type's ToString; the currency is a separate placeholder.
+    /// Cost text comes from the cost type's ToString, HTML-encoded because it carries the currency
+    /// symbol.
     /// </summary>
     public abstract class AbstractCostPlaceholder : AbstractPlaceholder {
         protected abstract MPPCost GetMppCost();
 
         public override string GetValue() {
             var mppCost = GetMppCost();
-            return mppCost.ToString();
+            return WebUtility.HtmlEncode(mppCost.ToString());
         }
     }
 

@@ -1,3 +1,5 @@
+using System.Net;
+
 using Velvario.MPPPCL;
 using Velvario.MPPPCL.Mpp;
 
@@ -17,15 +19,14 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders.Project
         }
 
         /// <summary>
-        /// Output looks like the currency name followed by the symbol in brackets. Neither part is
-        /// HTML-encoded.
+        /// Output looks like the currency name followed by the symbol in brackets, HTML-encoded.
         /// </summary>
         public override string GetValue()
         {
             MPPFile MppFile = ErixLocalBridge.LocalApp.CurrentMppFile;
 
             // Get the symbols
-            return string.Format("{0} ({1})", MppFile.CurrencySettings.getCurrencyName(), MppFile.CurrencySettings.CurrencySymbol);
+            return WebUtility.HtmlEncode(string.Format("{0} ({1})", MppFile.CurrencySettings.getCurrencyName(), MppFile.CurrencySettings.CurrencySymbol));
         }
     }
 }
