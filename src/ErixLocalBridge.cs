@@ -64,8 +64,7 @@ namespace GarnoRen.src {
             var unescapedJson = Uri.UnescapeDataString(rawJson.Replace('+', ' '));
             // The JSON is everything after the prefix; an unparsable payload throws here and
             // HandleMessageFromErix turns that into null.
-            var json = JObject.Parse(unescapedJson);
-            return json;
+            return JObject.Parse(unescapedJson);
         }
 
         /// <summary>

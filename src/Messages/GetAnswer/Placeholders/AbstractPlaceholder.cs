@@ -12,10 +12,8 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
             if (string.IsNullOrEmpty(input))
                 return input;
 
-            var value = GetValue();
-
             // Every occurrence is replaced with the same value, which is computed once.
-            return input.Replace(PlaceholderName, value);
+            return input.Replace(PlaceholderName, GetValue());
         }
     }
 }

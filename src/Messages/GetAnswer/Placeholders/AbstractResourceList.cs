@@ -23,9 +23,7 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
         }
 
         public override string GetValue() {
-            var resources = GetResources();
-            var htmlContent = GetHtmlContent(resources);
-            return htmlContent;
+            return GetHtmlContent(GetResources());
         }
 
         private string GetHtmlContent(Resource[] resources) {

@@ -24,9 +24,7 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
 
         public override string GetValue() {
             try {
-                var tasks = GetTasks();
-                var htmlContent = GetHtmlContent(tasks);
-                return htmlContent;
+                return GetHtmlContent(GetTasks());
             } catch (NoTasksFoundForEmailException e) {
                 return e.GetHtmlAnswer();
             }

@@ -29,8 +29,7 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
         protected abstract MPPCost GetMppCost();
 
         public override string GetValue() {
-            var mppCost = GetMppCost();
-            return WebUtility.HtmlEncode(mppCost.ToString());
+            return WebUtility.HtmlEncode(GetMppCost().ToString());
         }
     }
 
@@ -52,8 +51,7 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
         protected abstract MPPPercent GetMppPercentComplete();
 
         public override string GetValue() {
-            var mppPercent = GetMppPercentComplete();
-            return mppPercent.ToString();
+            return GetMppPercentComplete().ToString();
         }
     }
 

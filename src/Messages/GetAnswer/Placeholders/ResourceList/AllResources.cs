@@ -16,12 +16,10 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders.ResourceList {
 
             // Null or unnamed resources are dropped, and ID order keeps the list stable between
             // "next" pages. No file loaded throws here.
-            var resources = mppFile.GetAllResources()
+            return mppFile.GetAllResources()
                 .Cast<Resource>()
                 .Where(resource => !resource.IsNull && !string.IsNullOrEmpty(resource.Name))
                 .OrderBy(resource => resource.ID).ToArray();
-
-            return resources;
         }
     }
 }

@@ -31,12 +31,10 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders.TaskList
             // task.
             m_HighRiskLevel = riskLevels[2];
 
-            Velvario.MPPPCL.Mpp.Task[] tasks
-                = mppFile.GetAllTasks().Cast<Velvario.MPPPCL.Mpp.Task>()
+            return mppFile.GetAllTasks().Cast<Velvario.MPPPCL.Mpp.Task>()
                     .Where(task => task.UniqueID != 0 &&
                                    !task.IsNull &&
                                    IsHighRiskTask(task)).ToArray();
-            return tasks;
         }
 
         private bool IsHighRiskTask(Velvario.MPPPCL.Mpp.Task task)

@@ -18,14 +18,12 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders.TaskList
         {
             MPPFile mppFile = ErixLocalBridge.LocalApp.CurrentMppFile;
             
-            Velvario.MPPPCL.Mpp.Task[] tasks
-                = mppFile.GetAllTasks().Cast<Velvario.MPPPCL.Mpp.Task>()
+            return mppFile.GetAllTasks().Cast<Velvario.MPPPCL.Mpp.Task>()
                     .Where(task => task.UniqueID != 0 &&
                             !task.IsNull &&
                             !task.Summary.Bool &&
                             task.Unassigned &&
                             task.Work.Work == decimal.Zero).ToArray();
-            return tasks;
         }
     }
 }
