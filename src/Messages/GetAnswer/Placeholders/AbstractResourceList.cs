@@ -38,10 +38,10 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
                 var listId = $"list-{Guid.NewGuid()}";
                 htmlBuilder.AppendFormat("<ul id=\"{0}\">", listId);
 
-                var listTasks = resources.Select(resource => GetFormattedResource(resource)).ToArray();
+                var listResources = resources.Select(resource => GetFormattedResource(resource)).ToArray();
 
-                for (int i = 0; i < listTasks.Count() && i < 5; i++) {
-                    htmlBuilder.AppendFormat("<li>{0}</li>", listTasks.ElementAt(i));
+                for (int i = 0; i < listResources.Count() && i < 5; i++) {
+                    htmlBuilder.AppendFormat("<li>{0}</li>", listResources.ElementAt(i));
                 }
 
                 htmlBuilder.Append("</ul>");
@@ -49,16 +49,16 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders {
                 // Hyphens are swapped for underscores so the id is a valid JavaScript identifier.
                 var jsonVariableName = "js_" + listId.Replace("-", "_");
 
-                var listResources = new
+                var listResourcesJson = new
                 {
                     ListId = listId,
-                    Tasks = listTasks,
+                    Tasks = listResources,
                     CurrentIndex = 0
                 };
 
                 // Backslashes are doubled so the JSON comes through the single-quoted JSON.parse
                 // literal unchanged.
-                var jsonString = JsonConvert.SerializeObject(listResources, Formatting.None, new JsonSerializerSettings {
+                var jsonString = JsonConvert.SerializeObject(listResourcesJson, Formatting.None, new JsonSerializerSettings {
                     StringEscapeHandling = StringEscapeHandling.EscapeHtml
                 }).Replace("\\", "\\\\");
 

@@ -40,13 +40,13 @@ namespace GarnoRen.src.Messages.GetAnswer.Placeholders.TaskList
         private bool IsHighRiskTask(Velvario.MPPPCL.Mpp.Task task)
         {
             // Values that are not strings come back as null and count as not high risk.
-            string guid = MPPFields.GetTaskPropertyValue(task.ParentFile.RiskManagement.RiskFieldId, task) as string;
-            if (string.IsNullOrEmpty(guid))
+            string riskLevel = MPPFields.GetTaskPropertyValue(task.ParentFile.RiskManagement.RiskFieldId, task) as string;
+            if (string.IsNullOrEmpty(riskLevel))
             {
                 return false;
             }
 
-            return guid == m_HighRiskLevel;
+            return riskLevel == m_HighRiskLevel;
         }
     }
 }
